@@ -42,10 +42,9 @@ namespace EnemyModule
 
             for (var i = 0; i < collection.Count; i++)
             {
-                _enemies.Add(collection[i].GetComponent<UnitStateSwitch>());
-                // Indexing by i relies on _enemies being empty before this loop; a second call
-                // would pair indices with the wrong units.
-                _enemies[i].Init(_settings.EnemyGroup.Type, OnPlayerDamage, OnDestroy);
+                var unit = collection[i].GetComponent<UnitStateSwitch>();
+                _enemies.Add(unit);
+                unit.Init(_settings.EnemyGroup.Type, OnPlayerDamage, OnDestroy);
             }
         }
 
@@ -53,9 +52,7 @@ namespace EnemyModule
         {
             for (var i = 0; i < _enemies.Count; i++)
             {
-                // Units are matched by exact position equality, so two units on the same spot both
-                // take the damage.
-                if (_enemies[i].transform.position == obj.transform.position)
+                if (_enemies[i].gameObject == obj)
                 {
                     _enemies[i].DoDamage(damage, OnDestroy);
                 }
@@ -66,7 +63,7 @@ namespace EnemyModule
         {
             for (var i = 0; i < _enemies.Count; i++)
             {
-                if (_enemies[i].transform.position == obj.transform.position)
+                if (_enemies[i].gameObject == obj)
                 {
                     // Removing inside a forward loop skips the element that slides into index i.
                     _enemies.RemoveAt(i);

@@ -45,9 +45,9 @@ namespace SpawnSystem
             for (int i = 0; i < group.MaxAmount; i++)
             {
                 collection.Add(factory.Create<Transform>(parent, group.Type.prefab));
-                // Each object gets its own position. With Distance spawning, the objects scatter;
+                // Each object gets its own position. With InArea spawning, the objects scatter;
                 // otherwise they all stack on SpawnPoint.
-                collection[i].position = settings.Type == SpawnType.Distance
+                collection[i].position = settings.Type == SpawnType.InArea
                     ? CreateRandomPosition(settings.SpawnPoint, settings.SpawnDistance)
                     : settings.SpawnPoint;
             }
@@ -85,7 +85,7 @@ namespace SpawnSystem
                 parent = new GameObject(group.Type.Name);
             
             var body = factory.Create<Transform>(parent, group.Type.prefab);
-            body.position = settings.Type == SpawnType.Distance
+            body.position = settings.Type == SpawnType.InArea
                     ? CreateRandomPosition(settings.SpawnPoint, settings.SpawnDistance)
                     : settings.SpawnPoint;
 

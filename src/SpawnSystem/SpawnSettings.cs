@@ -10,14 +10,14 @@ namespace SpawnSystem
     public class SpawnSettings 
     {
         /// <summary>
-        /// SpawnPoint is used alone for a plain spawn and as the centre for Distance spawns.
+        /// SpawnPoint is used alone for a plain spawn and as the centre for InArea spawns.
         /// </summary>
         public SpawnType Type;
         public float Time;
         public float TimeToSpawn;
         public Vector3 SpawnPoint;
         /// <summary>
-        /// This is the half-extent per axis for Distance spawns, truncated to whole units.
+        /// This is the half-extent per axis for InArea spawns, truncated to whole units.
         /// </summary>
         public Vector3 SpawnDistance;
     }
