@@ -1,0 +1,6 @@
+public static class EnemiesExample
+{
+    public static void Run()
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Plays the engine's part: each part builds its scene in code, starts it, steps frames, taps and
+/// clicks, and prints what the game did.
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+    }
+
+    private static void Part(string title, Action run)
+    {
+        Console.WriteLine();
+        Console.WriteLine("=== " + title);
+        Engine.Reset();
+        run();
+    }
+}
