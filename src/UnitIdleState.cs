@@ -16,8 +16,8 @@ using EnemyModule;
         {
             if (!agent.isOnNavMesh)
             {
-                // onDie runs before Destroy so the controller can still read the object's
-                // position.
+                // onDie runs before Destroy so the controller can still find the unit by its
+                // object.
                 onDie(gameObject);
                 Destroy(gameObject);
             }
