@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Mobs and damage routing (jobs 4-6)", MobsExample.Run);
     }
 
     private static void Part(string title, Action run)
