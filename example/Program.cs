@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Resource harvesting (jobs 8-9)", HarvestExample.Run);
     }
 
     private static void Part(string title, Action run)
