@@ -1,5 +1,4 @@
 using System;
-using Surivial.MetaFunctions;
 using UnityEngine;
 using Random = System.Random;
 

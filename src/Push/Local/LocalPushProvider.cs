@@ -1,5 +1,4 @@
 using Extentons.Bridge;
-using Surivial.MetaFunctions;
 using UnityEngine;
 
 namespace Push.Local
@@ -10,8 +9,7 @@ namespace Push.Local
     public class LocalPushAndroidProvider : ILocalPush 
     {        
         /// <summary>
-        /// CancelAllPush stops ids 1 through ID_COUNT. Any LocalPushIDs value outside that range is
-        /// not cancelled by it.
+        /// CancelAllPush stops ID_COUNT ids from LocalPushIDs.First on (201 through 206).
         /// </summary>
         private const int ID_COUNT = 6;
 
@@ -80,8 +78,7 @@ namespace Push.Local
         /// </summary>
         public void CancelAllPush()
         {
-            // Runs from 1 to ID_COUNT inclusive, giving six StopPush calls.
-            for (var i = 1; i <= ID_COUNT; i++)
+            for (var i = (int)LocalPushIDs.First; i < (int)LocalPushIDs.First + ID_COUNT; i++)
             {
                 _bridge.Invoke("StopPush", i);
             }
