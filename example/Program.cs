@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Outline, Caster and weapon data (jobs 15-17)", OutlineExample.Run);
     }
 
     private static void Part(string title, Action run)
