@@ -11,6 +11,7 @@ public static class Program
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
         Part("Resource harvesting (jobs 8-9)", HarvestExample.Run);
+        Part("Outline, Caster and weapon data (jobs 15-17)", OutlineExample.Run);
         Part("Local push (job 18)", LocalPushExample.Run);
     }
 
