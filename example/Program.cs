@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Windows: privacy window, exit popup (jobs 7, 10)", WindowsExample.Run);
     }
 
     private static void Part(string title, Action run)

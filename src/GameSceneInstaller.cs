@@ -1,4 +1,12 @@
+using Acme.Cloud.DataService;
+using Acme.Cloud.DataService.Interfaces;
+using Acme.Gui.Controllers;
+using Acme.Gui.Signals;
+using Survival.Controllers;
 using Survival.Signals;
+using Survival.Views.UIView;
+using Survival.Windows;
+using UnityEngine;
 using Zenject;
 
 /// <summary>
@@ -6,10 +14,22 @@ using Zenject;
 /// </summary>
 public class GameSceneInstaller : MonoInstaller<GameSceneInstaller>
 {
+    [SerializeField] private string _dataFolder;
+    [SerializeField] private UIExitFromGameView _exitFromGameView;
+
     public override void InstallBindings()
     {
         Container.DeclareSignal<Damage>();
         Container.DeclareSignal<DamageToMob>();
         Container.DeclareSignal<Pause>();
+
+        // The windows, and the player's data that the exit popup saves.
+        Container.DeclareSignal<OnBack>();
+        Container.Bind<WindowsController>().AsSingle();
+        Container.BindInstance(_dataFolder).WhenInjectedInto<LocalDataService>();
+        Container.Bind<IDataService>().To<LocalDataService>().AsSingle();
+        Container.Bind<PlayerManager>().AsSingle();
+        Container.BindInstance(_exitFromGameView);
+        Container.Bind<ExitFromGameManager>().AsSingle();
     }
 }

@@ -4,6 +4,8 @@ using Acme.Gui.Controllers;
 using Acme.Gui.Signals;
 using Survival.Controllers;
 using Survival.Signals;
+using Survival.Views.UIView;
+using Survival.Windows;
 using UnityEngine;
 using Zenject;
 
@@ -13,6 +15,7 @@ using Zenject;
 public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
 {
     [SerializeField] private string _dataFolder;
+    [SerializeField] private UIPrivacyUpdateView _privacyUpdateView;
 
     public override void InstallBindings()
     {
@@ -24,5 +27,10 @@ public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
         Container.BindInstance(_dataFolder).WhenInjectedInto<LocalDataService>();
         Container.Bind<IDataService>().To<LocalDataService>().AsSingle();
         Container.Bind<PlayerManager>().AsSingle();
+
+        // The privacy window opens at start (Initialize) when its rule says so.
+        Container.BindInstance(_privacyUpdateView);
+        Container.BindInterfacesAndSelfTo<PrivacyUpdateManager>().AsSingle();
+        Container.Bind<PrivacyUpdateManager.Transitions>().AsSingle();
     }
 }
