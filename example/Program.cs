@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Windows: privacy window, exit popup (jobs 7, 10)", WindowsExample.Run);
         Part("Resource harvesting (jobs 8-9)", HarvestExample.Run);
         Part("Outline, Caster and weapon data (jobs 15-17)", OutlineExample.Run);
         Part("Local push (job 18)", LocalPushExample.Run);

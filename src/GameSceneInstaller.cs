@@ -1,6 +1,12 @@
+using Acme.Cloud.DataService;
+using Acme.Cloud.DataService.Interfaces;
+using Acme.Gui.Controllers;
+using Acme.Gui.Signals;
 using Survival.Controllers;
 using Survival.Harvest;
 using Survival.Signals;
+using Survival.Views.UIView;
+using Survival.Windows;
 using Things.Models;
 using UnityEngine;
 using Zenject;
@@ -10,6 +16,8 @@ using Zenject;
 /// </summary>
 public class GameSceneInstaller : MonoInstaller<GameSceneInstaller>
 {
+    [SerializeField] private string _dataFolder;
+    [SerializeField] private UIExitFromGameView _exitFromGameView;
     [SerializeField] private MovementController _movementController;
     [SerializeField] private Items _items;
 
@@ -24,5 +32,14 @@ public class GameSceneInstaller : MonoInstaller<GameSceneInstaller>
         Container.BindInstance(_movementController);
         Container.BindInstance(_items);
         Container.BindInterfacesAndSelfTo<ResourseMarkerFabric>().AsSingle();
+
+        // The windows, and the player's data that the exit popup saves.
+        Container.DeclareSignal<OnBack>();
+        Container.Bind<WindowsController>().AsSingle();
+        Container.BindInstance(_dataFolder).WhenInjectedInto<LocalDataService>();
+        Container.Bind<IDataService>().To<LocalDataService>().AsSingle();
+        Container.Bind<PlayerManager>().AsSingle();
+        Container.BindInstance(_exitFromGameView);
+        Container.Bind<ExitFromGameManager>().AsSingle();
     }
 }
