@@ -10,6 +10,7 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Map locations and map camera (jobs 11-12)", MapExample.Run);
     }
 
     private static void Part(string title, Action run)

@@ -1,10 +1,18 @@
 using Acme.Cloud.DataService;
 using Acme.Cloud.DataService.Interfaces;
+using Acme.Analytics;
 using Acme.Gui.Controllers;
 using Acme.Gui.Signals;
+using Acme.Joys;
+using LoadLevelManager;
 using Survival.Controllers;
+using Survival.Map;
 using Survival.Signals;
+using Survival.Views.UIView;
+using Survival.Windows;
 using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using Zenject;
 
 /// <summary>
@@ -13,6 +21,17 @@ using Zenject;
 public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
 {
     [SerializeField] private string _dataFolder;
+    [SerializeField] private LocationView _house;
+    [SerializeField] private LocationView _raft;
+    [SerializeField] private LocationView _boat;
+    [SerializeField] private LocationView _temple;
+    [SerializeField] private LocationView _islands;
+    [SerializeField] private CameraPanel _cameraPanel;
+    [SerializeField] private PlayableDirector _director;
+    [SerializeField] private TimelineAsset[] _timeLines;
+    [SerializeField] private Dummy _dummy;
+    [SerializeField] private JoysPlayer _joys;
+    [SerializeField] private UISplashView _splashView;
 
     public override void InstallBindings()
     {
@@ -24,5 +43,34 @@ public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
         Container.BindInstance(_dataFolder).WhenInjectedInto<LocalDataService>();
         Container.Bind<IDataService>().To<LocalDataService>().AsSingle();
         Container.Bind<PlayerManager>().AsSingle();
+
+        // Map locations: each view under its id, each controller as ILocation under its Uid.
+        Container.BindInstance(_house).WithId("House");
+        Container.BindInstance(_raft).WithId("Raft");
+        Container.BindInstance(_boat).WithId("BoatIsland");
+        Container.BindInstance(_temple).WithId("Temple");
+        Container.BindInstance(_islands).WithId("Islands");
+        Container.Bind<ILocation>().To<HouseLocationController>().AsSingle().WithId("House");
+        Container.Bind<ILocation>().To<RaftLocationController>().AsSingle().WithId("Raft");
+        Container.Bind<ILocation>().To<BoatLocationController>().AsSingle().WithId("BoatIsland");
+        Container.Bind<ILocation>().To<TempleLocationController>().AsSingle().WithId("Temple");
+        Container.Bind<ILocation>().To<IslandsLocationController>().AsSingle().WithId("Islands");
+        Container.Bind<RaftLocationController.Transitions>().AsSingle();
+        Container.Bind<LocationFactory>().AsSingle();
+        Container.Bind<LevelManager>().AsSingle();
+        Container.Bind<AnalyticsManager>().AsSingle();
+        Container.BindInstance(_splashView);
+        Container.Bind<SplashGameManager>().AsSingle();
+
+        // Map camera.
+        Container.DeclareSignal<MapSignals.ZoomIn>();
+        Container.DeclareSignal<MapSignals.ZoomOut>();
+        Container.DeclareSignal<MapSignals.Misclick>();
+        Container.BindInstance(_cameraPanel);
+        Container.BindInstance(_director);
+        Container.BindInstance(_timeLines);
+        Container.BindInstance(_dummy);
+        Container.BindInstance(_joys);
+        Container.Bind<MapCameraManager>().AsSingle();
     }
 }
