@@ -4,8 +4,11 @@ using System.Linq;
 using Acme.Analytics;
 using Acme.Joys;
 using Survival.Map;
+using Survival.Map.MapEvents;
+using Survival.Views.UIPanels;
 using Survival.Views.UIView;
 using Survival.Widgets.UI.Button;
+using Things.Models;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Playables;
@@ -45,14 +48,49 @@ public static class MapExample
         var splash = new GameObject("Splash").AddComponent<UISplashView>();
         splash.gameObject.SetActive(false);
         Engine.Set(installer, "_splashView", splash);
+
+        var eventPanel = new GameObject("EventPanel").AddComponent<EventPanel>();
+        foreach (var field in new[] { "_name", "_description", "_price", "_dublon" })
+            Engine.Set(eventPanel, field, Text("Event" + field, eventPanel.transform));
+        Engine.Set(eventPanel, "_start", Button("StartButton", eventPanel.transform));
+        Engine.Set(eventPanel, "_reward", Button("RewardButton", eventPanel.transform));
+        Engine.Set(installer, "_eventPanel", eventPanel);
+        var reward = new GameObject("RewardWindow").AddComponent<UIRewardView>();
+        Engine.Set(reward, "_icons", new[] { Text("Icon0", reward.transform), Text("Icon1", reward.transform) });
+        Engine.Set(reward, "_amounts", new[] { Text("Amount0", reward.transform), Text("Amount1", reward.transform) });
+        Engine.Set(reward, "_dublon", Text("RewardDublon", reward.transform));
+        Engine.Set(reward, "_take", Button("TakeButton", reward.transform));
+        Engine.Set(reward, "_double", Button("DoubleButton", reward.transform));
+        reward.gameObject.SetActive(false);
+        Engine.Set(installer, "_rewardView", reward);
+        var events = ScriptableObject.CreateInstance<MapEventsSettings>();
+        events.Events = new[]
+        {
+            new EventData { Uid = "Shipwreck", DublonPrice = 5, Rewards = new[] { "Plank", "Rope" } },
+            new EventData { Uid = "Lighthouse", DublonPrice = 20, Rewards = new[] { "Rope" } }
+        };
+        events.MinRandomAmount = 2;
+        events.MaxRandomAmount = 4;
+        Engine.Set(installer, "_eventsSettings", events);
+        var items = ScriptableObject.CreateInstance<Items>();
+        Engine.Set(items, "_items", new[]
+        {
+            new Item { Uid = "Plank", Icon = "icon_plank", StackSize = 3 },
+            new Item { Uid = "Rope", Icon = "icon_rope", StackSize = 10 }
+        });
+        Engine.Set(installer, "_items", items);
         return context;
     }
 
-    public static UISimpleButton Button(string name, Transform parent)
+    private static UISimpleButton Button(string name, Transform parent) => Child<UISimpleButton>(name, parent);
+
+    private static Text Text(string name, Transform parent) => Child<Text>(name, parent);
+
+    private static T Child<T>(string name, Transform parent) where T : Component
     {
-        var button = new GameObject(name).AddComponent<UISimpleButton>();
-        button.transform.parent = parent;
-        return button;
+        var child = new GameObject(name).AddComponent<T>();
+        child.transform.parent = parent;
+        return child;
     }
 
     private static TimelineAsset Timeline(string name, double duration)
@@ -65,8 +103,9 @@ public static class MapExample
 
     public static void Tap(string name)
     {
-        Console.WriteLine("Tap " + name);
-        EventSystem.Click(GameObject.Find(name));
+        var target = GameObject.Find(name);
+        Console.WriteLine("Tap " + name + (target == null ? ": not shown" : ""));
+        if (target != null) EventSystem.Click(target);
     }
 
     public static void Run()

@@ -11,6 +11,7 @@ public static class Program
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
         Part("Map locations and map camera (jobs 11-12)", MapExample.Run);
+        Part("Island event panel and event reward window (jobs 13-14)", EventsExample.Run);
     }
 
     private static void Part(string title, Action run)

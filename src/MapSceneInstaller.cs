@@ -1,15 +1,22 @@
+using Acme.Advertising;
+using Acme.Analytics;
 using Acme.Cloud.DataService;
 using Acme.Cloud.DataService.Interfaces;
-using Acme.Analytics;
 using Acme.Gui.Controllers;
 using Acme.Gui.Signals;
 using Acme.Joys;
+using Acme.Localization;
+using Acme.Localization.Interfaces;
+using Containers.Controllers;
 using LoadLevelManager;
 using Survival.Controllers;
 using Survival.Map;
+using Survival.Map.MapEvents;
 using Survival.Signals;
+using Survival.Views.UIPanels;
 using Survival.Views.UIView;
 using Survival.Windows;
+using Things.Models;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
@@ -32,6 +39,10 @@ public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
     [SerializeField] private Dummy _dummy;
     [SerializeField] private JoysPlayer _joys;
     [SerializeField] private UISplashView _splashView;
+    [SerializeField] private EventPanel _eventPanel;
+    [SerializeField] private UIRewardView _rewardView;
+    [SerializeField] private MapEventsSettings _eventsSettings;
+    [SerializeField] private Items _items;
 
     public override void InstallBindings()
     {
@@ -72,5 +83,21 @@ public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
         Container.BindInstance(_dummy);
         Container.BindInstance(_joys);
         Container.Bind<MapCameraManager>().AsSingle();
+
+        // Island events and their rewards.
+        Container.BindInstance(_eventPanel);
+        Container.Bind<EventPanelManager.Transitions>().AsSingle();
+        Container.Bind<EventPanelManager>().AsSingle();
+        Container.BindInstance(_rewardView);
+        Container.Bind<EventRewardManager>().AsSingle();
+        Container.BindInstance(_eventsSettings);
+        Container.Bind<MapEventsManager>().AsSingle();
+        Container.BindInstance(_items);
+        Container.Bind<StackContainer>().AsSingle();
+        Container.Bind<PaidAdvertise>().AsSingle();
+        Container.Bind<ILocalization>().To<LocalizationManager>().AsSingle();
+        Container.Bind<AnnounceManager.Transitions>().AsSingle();
+        Container.Bind<AnnounceManager>().AsSingle();
+        Container.Bind<IslandsManager>().AsSingle();
     }
 }

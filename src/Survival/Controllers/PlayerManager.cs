@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json;
 using Acme.Cloud.DataService.Interfaces;
 
@@ -9,6 +10,8 @@ namespace Survival.Controllers
     public class PlayerJson
     {
         public int Dublon;
+        public string StartedEvent;
+        public Dictionary<string, int> Stacks = new Dictionary<string, int>();
     }
 
     /// <summary>
