@@ -10,6 +10,8 @@ public static class Program
     public static void Main()
     {
         Part("Enemy units (jobs 1-3)", EnemiesExample.Run);
+        Part("Resource harvesting (jobs 8-9)", HarvestExample.Run);
+        Part("Local push (job 18)", LocalPushExample.Run);
         Part("Map locations and map camera (jobs 11-12)", MapExample.Run);
         Part("Island event panel and event reward window (jobs 13-14)", EventsExample.Run);
     }
