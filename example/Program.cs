@@ -14,6 +14,8 @@ public static class Program
         Part("Resource harvesting (jobs 8-9)", HarvestExample.Run);
         Part("Outline, Caster and weapon data (jobs 15-17)", OutlineExample.Run);
         Part("Local push (job 18)", LocalPushExample.Run);
+        Part("Map locations and map camera (jobs 11-12)", MapExample.Run);
+        Part("Island event panel and event reward window (jobs 13-14)", EventsExample.Run);
     }
 
     private static void Part(string title, Action run)
