@@ -25,7 +25,6 @@ namespace UnityEngine
         private static readonly HashSet<int> buttonsUp = new HashSet<int>();
 
         public static Touch[] touches => frameTouches.ToArray();
-        public static int touchCount => frameTouches.Count;
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetMouseButtonUp(int button) => buttonsUp.Contains(button);

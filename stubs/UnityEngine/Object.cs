@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Engine.Instantiate(original, parent, null);
@@ -52,8 +50,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset;
         private bool _active = true;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -86,8 +82,6 @@ namespace UnityEngine
         public bool CompareTag(string value) => tag == value;
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
-
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 

@@ -68,12 +68,6 @@ namespace Zenject
             return this;
         }
 
-        public BindStatement AsTransient()
-        {
-            single = false;
-            return this;
-        }
-
         public BindStatement NonLazy()
         {
             nonLazy = true;
@@ -158,8 +152,6 @@ namespace Zenject
             Inject(instance);
             return instance;
         }
-
-        public T Instantiate<T>() => (T)Instantiate(typeof(T));
 
         /// <summary>Sets the object's [Inject] fields and properties and calls its [Inject] methods.</summary>
         public void Inject(object target)
