@@ -76,7 +76,7 @@ public class EnemiesTests
         _container.Resolve<Damage>().Listen((name, damage) => hits.Add((name, damage)));
         var unit = Units()[0];
 
-        Engine.Run(6);
+        Engine.Run(11);
         Assert.NotEqual(Vector3.zero, unit.position);
         Assert.Equal(0f, unit.position.y);
 
