@@ -125,8 +125,8 @@ public static class HarvestExample
 
         camera.transform.position = new Vector3(0, 4, -4);
         camera.transform.forward = tree.transform.position + new Vector3(0, 0.5f, 0) - camera.transform.position;
-        Console.WriteLine("Tap on the tree at the screen's centre");
-        Input.AddTouch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        Console.WriteLine("Mouse click on the tree at the screen's centre");
+        Input.ReleaseMouseButton(0, new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
         Engine.Run(0.5f);
         Report("Walking");
         Engine.Run(1f);

@@ -15,8 +15,7 @@ namespace Acme.Advertising.Enums
     public enum AdvertiseResult
     {
         Complete,
-        Skipped,
-        Failed
+        Skipped
     }
 }
 

@@ -8,9 +8,7 @@ namespace UnityEngine
 
     public enum SpriteDrawMode
     {
-        Simple,
-        Sliced,
-        Tiled
+        Simple
     }
 
     public class SpriteRenderer : Component

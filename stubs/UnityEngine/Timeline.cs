@@ -4,9 +4,7 @@ namespace UnityEngine.Playables
 {
     public enum DirectorWrapMode
     {
-        Hold,
-        Loop,
-        None
+        Hold
     }
 
     public abstract class PlayableAsset : ScriptableObject
@@ -17,13 +15,11 @@ namespace UnityEngine.Playables
     public class PlayableDirector : Behaviour
     {
         public PlayableAsset playableAsset { get; set; }
-        public DirectorWrapMode extrapolationMode { get; set; }
         public double duration => playableAsset == null ? 0 : playableAsset.duration;
 
         public void Play(PlayableAsset asset, DirectorWrapMode mode)
         {
             playableAsset = asset;
-            extrapolationMode = mode;
             Debug.Log($"{name} plays {asset.name} ({mode})");
         }
     }
