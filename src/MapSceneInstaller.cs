@@ -67,11 +67,11 @@ public class MapSceneInstaller : MonoInstaller<MapSceneInstaller>
         Container.BindInstance(_boat).WithId("BoatIsland");
         Container.BindInstance(_temple).WithId("Temple");
         Container.BindInstance(_islands).WithId("Islands");
-        Container.Bind<ILocation>().To<HouseLocationController>().AsSingle().WithId("House");
-        Container.Bind<ILocation>().To<RaftLocationController>().AsSingle().WithId("Raft");
-        Container.Bind<ILocation>().To<BoatLocationController>().AsSingle().WithId("BoatIsland");
-        Container.Bind<ILocation>().To<TempleLocationController>().AsSingle().WithId("Temple");
-        Container.Bind<ILocation>().To<IslandsLocationController>().AsSingle().WithId("Islands");
+        Container.Bind<ILocation>().WithId("House").To<HouseLocationController>().AsSingle();
+        Container.Bind<ILocation>().WithId("Raft").To<RaftLocationController>().AsSingle();
+        Container.Bind<ILocation>().WithId("BoatIsland").To<BoatLocationController>().AsSingle();
+        Container.Bind<ILocation>().WithId("Temple").To<TempleLocationController>().AsSingle();
+        Container.Bind<ILocation>().WithId("Islands").To<IslandsLocationController>().AsSingle();
         Container.Bind<RaftLocationController.Transitions>().AsSingle();
         Container.Bind<LocationFactory>().AsSingle();
         Container.Bind<LevelManager>().AsSingle();
