@@ -78,6 +78,7 @@ public static class MobsExample
         Console.WriteLine($"  after 3 s the zombie is still at {zombie.transform.position} (was {at})");
         Console.WriteLine("Pause(false)");
         pause.Fire(false);
+        Frames(0.1f);
         Movers(zombie);
         Frames(3);
 

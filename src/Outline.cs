@@ -141,6 +141,8 @@ public class Outline : MonoBehaviour
 
     void OnDisable()
     {
+        // The instances made in OnEnable are destroyed before the original array is restored.
+        foreach (var material in GetComponent<Renderer>().sharedMaterials) { Destroy(material); }
         GetComponent<Renderer>().sharedMaterials = materials;
     }
 

@@ -20,6 +20,7 @@ using EnemyModule;
                 // object.
                 onDie(gameObject);
                 Destroy(gameObject);
+                return;
             }
             Transition(EnemyState.Patrol);
         }

@@ -85,6 +85,19 @@ public class HarvestTests
     }
 
     [Fact]
+    public void TapOnResourceWithoutMarkerPicksItUpAndLaterFinishesIgnoreIt()
+    {
+        var resource = Scene(-2)[0];
+        var picked = new List<PickableComponent>();
+        _container.Resolve<DoPickup>().Listen(picked.Add);
+        Tap(resource);
+        Engine.Run(2);
+        _container.Resolve<MovementFinish>().Fire();
+        Engine.Run(1);
+        Assert.Equal(new[] { resource.GetComponent<PickableComponent>() }, picked);
+    }
+
+    [Fact]
     public void MarkerLightsNeonFacesCameraYawAndScales()
     {
         var resources = Scene(8, 10);

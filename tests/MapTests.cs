@@ -156,6 +156,23 @@ public class MapTests
         Assert.False(camera.IsPlaying);
     }
 
+    [Fact]
+    public void ZoomInRefusedWhileZoomOutPlays()
+    {
+        _scene.Start();
+        var camera = _scene.Get<MapCameraManager>();
+        var factory = _scene.Get<LocationFactory>();
+        camera.ZoomIn(factory.Create("House"));
+        Engine.Run(3);
+        camera.ZoomOut();
+        camera.ZoomIn(factory.Create("Islands"));
+        Assert.True(MapScene.Find<ScrollRect>().enabled);
+        Engine.Run(3);
+        camera.ZoomIn(factory.Create("Islands"));
+        Assert.Equal(new Vector3(7, 0, 1), MapScene.Find<Dummy>().transform.position);
+        Assert.Same(_scene.Get<TimelineAsset[]>()[0], MapScene.Find<PlayableDirector>().playableAsset);
+    }
+
     [Theory]
     [InlineData(false, 0)]
     [InlineData(true, 1)]

@@ -129,7 +129,7 @@ public class MobsTests
     }
 
     [Fact]
-    public void PauseStopsMoversAndAttackerAndResumeEnablesThem()
+    public void PauseStopsMoversAndAttackerAndResumeEnablesTheStatesOnesAndAttacksAgain()
     {
         var zombie = Mob(false);
         Start();
@@ -144,10 +144,12 @@ public class MobsTests
         var at = zombie.transform.position;
         Frames(2);
         Assert.Equal(at, zombie.transform.position);
+        Near(1.5f);
         _container.Resolve<Pause>().Fire(false);
-        Assert.True(zombie.GetComponent<Walker>().enabled && zombie.GetComponent<Persecutor>().enabled && zombie.GetComponent<Attacker>().enabled);
         Frames(1);
+        Assert.True(!zombie.GetComponent<Walker>().enabled && zombie.GetComponent<Persecutor>().enabled && zombie.GetComponent<Attacker>().enabled);
         Assert.NotEqual(at, zombie.transform.position);
+        Assert.NotEmpty(_damages);
     }
 
     [Theory]

@@ -95,6 +95,8 @@ public class WindowsTests : IDisposable
     [InlineData(false, "1.5", true)] // an older version up to 1.6
     [InlineData(false, "current", false)] // the same version
     [InlineData(false, "1.7", false)] // a stored version above 1.6
+    [InlineData(false, "1.5.2", true)] // three parts
+    [InlineData(false, "1.10", false)] // a two-digit minor number above 6
     [InlineData(false, null, false)] // none stored
     public void PrivacyWindow_ShowsOnlyForFlagOrOlderVersionUpTo16(bool flag, string stored, bool shows)
     {

@@ -59,13 +59,14 @@ namespace Survival.Harvest
 		}
 
 		/// <summary>
-		/// Runs when movement finishes. It expects _target to already have a marker, because Find
-		/// returns null otherwise.
+		/// Runs when movement finishes. A resource tapped without a marker (within the minimum
+		/// distance) is picked up with no Take animation.
 		/// </summary>
 		private void NearResource()
 		{
+			if (_target == null) return;
 			ResourceMarker mark = _markers.Find(x => x.Resource == _target);
-			mark.SetTrigger("Take");
+			if (mark != null) mark.SetTrigger("Take");
 			StartCoroutine(Pickup());
 		}
 
@@ -145,6 +146,7 @@ namespace Survival.Harvest
 		private void UnMarkResource(GameObject resource)
 		{
 			int index = _markers.FindIndex(x => x.Resource == resource);
+			if (index < 0) return;
 			// A one-second delay keeps the marker alive for its exit animation. The list entry is
 			// removed at once, so a new scan can mark the resource again.
 			Object.Destroy(_markers[index].gameObject, 1);

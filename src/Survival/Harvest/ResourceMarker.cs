@@ -52,6 +52,10 @@ namespace Survival.Harvest
 			_canPickup.Listen(NeonChange);
 		}
 
+		private void OnDestroy() {
+			_canPickup.Unlisten(NeonChange);
+		}
+
 		private void NeonChange(PickableComponent component)
 		{
 			if (_animator != null) {

@@ -64,15 +64,14 @@ namespace Survival.Map
 
 		public void ZoomIn(ILocation location)
 		{
-			if (location == null) return;
+			// Like zooming out, zooming in is refused while a timeline plays.
+			if (location == null || IsPlaying) return;
 			
 			// Once the camera is already close, only scroll and zoom state update, and the camera
 			// does not move to the new location.
 			if (_currentShot != Windows.CameraShot.Close)
 			{
 				_dummy.SetPosition(location.GetPosition());
-				// If a timeline is still playing, PlayCamera ignores this call, but _currentShot
-				// is still set to Close.
 				PlayCamera(_timeLines[0]);
 				_currentShot = Windows.CameraShot.Close;
 			}

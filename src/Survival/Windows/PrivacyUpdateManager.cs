@@ -1,4 +1,4 @@
-using System.Globalization;
+using System;
 using Acme.Cloud.DataService.Interfaces;
 using Acme.Gui.Abstractions;
 using Acme.Gui.Controllers;
@@ -63,7 +63,7 @@ namespace Survival.Windows
             // && binds tighter than ||, so the stored flag alone is enough to show the window; the
             // version check needs a stored, different version.
             if (show || !string.IsNullOrEmpty(saveVersion) && !saveVersion.Equals(nowVersion) &&
-                float.Parse(saveVersion, CultureInfo.InvariantCulture) <= 1.6f)
+                Version.TryParse(saveVersion, out var saved) && saved <= new Version(1, 6))
             {
                 // The flag is set before showing so the window reappears if the app closes before
                 // accept.

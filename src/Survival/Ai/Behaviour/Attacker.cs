@@ -67,8 +67,10 @@ namespace Survival.Ai.Behaviour
     
         private void OnDisable()
         {
-            // Cancels both the CanAttack poll and any repeating Attack.
+            // Cancels both the CanAttack poll and any repeating Attack; clearing the flag lets
+            // the next enable start attacking again.
             CancelInvoke();
+            _attacking = false;
         }
 
         private void CanAttack()

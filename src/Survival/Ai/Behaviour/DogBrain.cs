@@ -97,9 +97,11 @@ namespace Survival.Ai.Behaviour
         private void OnPause(bool pause)
         {
             _pause = pause;
-            _walker.enabled = !pause;
-            _runer.enabled = !pause;
+            // Both movers stop; on resume Update enables the one the animator's state asks for.
+            _walker.enabled = false;
+            _runer.enabled = false;
             _attaker.enabled = !pause;
+            _state = 0;
         }
 
         private void OnDisable()
