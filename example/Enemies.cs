@@ -9,7 +9,7 @@ using UnityEngine.AI;
 using Zenject;
 
 /// <summary>
-/// Jobs 1-3: the game scene spawns the enemy group, units patrol, attack the Player in their
+/// The game scene spawns the enemy group, units patrol, attack the Player in their
 /// trigger, and a killed unit is replaced.
 /// </summary>
 public static class EnemiesExample

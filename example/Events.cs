@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Jobs 13-14: the island event panel starts an event for dublons, and its reward window gives
+/// The island event panel starts an event for dublons, and its reward window gives
 /// the rewards, doubled after a rewarded ad.
 /// </summary>
 public static class EventsExample

@@ -8,7 +8,7 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// Jobs 8-9: the Player's ResourceHarvester marks the resources in its band, a tap walks the
+/// The Player's ResourceHarvester marks the resources in its band, a tap walks the
 /// Player to one and picks it up; the marker faces the camera, scales and lights its neon.
 /// </summary>
 public static class HarvestExample

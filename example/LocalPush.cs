@@ -3,7 +3,7 @@ using Push.Local;
 using UnityEngine;
 
 /// <summary>
-/// Job 18: local pushes go out only inside the prime hours; cancel and cancel-all reach the Android
+/// Local pushes go out only inside the prime hours; cancel and cancel-all reach the Android
 /// device through the native bridge; the iOS provider takes the same calls and does nothing.
 /// </summary>
 public static class LocalPushExample

@@ -18,7 +18,7 @@ using UnityEngine.UI;
 using Zenject;
 
 /// <summary>
-/// Jobs 11-12: the map scene's locations answer taps, and the map camera zooms in and out.
+/// The map scene's locations answer taps, and the map camera zooms in and out.
 /// </summary>
 public static class MapExample
 {

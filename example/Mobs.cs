@@ -10,7 +10,7 @@ using UnityEngine.AI;
 using Zenject;
 
 /// <summary>
-/// Jobs 4-6: a zombie and a dog in the game scene; damage routed to mobs through DamageManager.
+/// A zombie and a dog in the game scene; damage routed to mobs through DamageManager.
 /// </summary>
 public static class MobsExample
 {

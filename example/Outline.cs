@@ -7,7 +7,7 @@ using Survival.Weapon.Models;
 using UnityEngine;
 
 /// <summary>
-/// Jobs 15-17: Outliner outlines an interactible's mesh and clears the previous one, Caster finds
+/// Outliner outlines an interactible's mesh and clears the previous one, Caster finds
 /// what is at the screen centre, and the weapon data asset gives its models.
 /// </summary>
 public static class OutlineExample

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 using Zenject;
 
 /// <summary>
-/// Jobs 7 and 10: the map scene's privacy window at start, and the game scene's exit popup.
+/// The map scene's privacy window at start, and the game scene's exit popup.
 /// </summary>
 public static class WindowsExample
 {
