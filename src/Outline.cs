@@ -120,15 +120,15 @@ public class Outline : MonoBehaviour
         // The original array is kept so OnDisable can restore it. The outline pair is always
         // appended after it.
         materials = renderer.sharedMaterials;
-        var outlineMaskMaterial = materials.ToList();
-        outlineMaskMaterial.Add(Resources.Load<Material>("Materials/OutlineMask"));
-        outlineMaskMaterial.Add(Resources.Load<Material>("Materials/OutlineFill"));
-        renderer.sharedMaterials = outlineMaskMaterial.ToArray();
+        var outlineMaterials = materials.ToList();
+        outlineMaterials.Add(Resources.Load<Material>("Materials/OutlineMask"));
+        outlineMaterials.Add(Resources.Load<Material>("Materials/OutlineFill"));
+        renderer.sharedMaterials = outlineMaterials.ToArray();
 
         // Reading renderer.materials gives this renderer its own material instances, so the
         // properties set later affect only this object. The mask and fill are the last two
         // entries.
-        this.outlineMaskMaterial = renderer.materials[renderer.materials.Count() - 2];
+        outlineMaskMaterial = renderer.materials[renderer.materials.Count() - 2];
         outlineFillMaterial = renderer.materials[renderer.materials.Count() - 1];
 
         UpdateMaterialProperties();

@@ -63,13 +63,12 @@ namespace SpawnSystem
         /// <returns></returns>
         private Vector3 CreateRandomPosition(Vector3 point, Vector3 distance)
         {
-            var random = _random;
             // Offsets are truncated to whole units, and Next excludes its upper bound. A distance
             // of 3.7 gives offsets from -3 to 2. A component below 1 gives no offset on that axis,
             // and a negative one makes Next throw.
-            return new Vector3(point.x + random.Next(-(int) distance.x, (int) distance.x),
-                point.y + random.Next(-(int) distance.y, (int) distance.y),
-                point.z + random.Next(-(int) distance.z, (int) distance.z));
+            return new Vector3(point.x + _random.Next(-(int) distance.x, (int) distance.x),
+                point.y + _random.Next(-(int) distance.y, (int) distance.y),
+                point.z + _random.Next(-(int) distance.z, (int) distance.z));
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace Push.Local
         {
             // This uses device local time. Example: with MinHour 10 and MaxHour 21, a 120-minute
             // delay at 20:30 lands at 22:30 and is rejected.
-            var time = DateTime.Now.AddMinutes((double) delay);
+            var time = DateTime.Now.AddMinutes(delay);
 
             // Both bounds are inclusive on the hour, so 21:59 passes when MaxHour is 21. The
             // window does not wrap past midnight: if MinHour is greater than MaxHour, no hour
