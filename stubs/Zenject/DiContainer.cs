@@ -12,7 +12,6 @@ namespace Zenject
     public class InjectAttribute : Attribute
     {
         public object Id { get; set; }
-        public bool Optional { get; set; }
     }
 
     public interface IInitializable
@@ -103,9 +102,9 @@ namespace Zenject
         /// <summary>A signal is one shared instance of its class.</summary>
         public BindStatement DeclareSignal<TSignal>() => Bind<TSignal>().AsSingle();
 
-        public TContract Resolve<TContract>() => (TContract)Resolve(typeof(TContract), null, null, false);
+        public TContract Resolve<TContract>() => (TContract)Resolve(typeof(TContract), null, null);
 
-        public TContract ResolveId<TContract>(object id) => (TContract)Resolve(typeof(TContract), id, null, false);
+        public TContract ResolveId<TContract>(object id) => (TContract)Resolve(typeof(TContract), id, null);
 
         public List<TContract> ResolveAll<TContract>() =>
             Matches(typeof(TContract), null, null).Select(Give).Distinct().Cast<TContract>().ToList();
@@ -114,14 +113,13 @@ namespace Zenject
             _statements.Where(s => s.contracts.Contains(contract) && Equals(s.id, id) &&
                                    (s.whenInjectedInto == null || s.whenInjectedInto.IsAssignableFrom(injectInto))).ToList();
 
-        private object Resolve(Type contract, object id, Type injectInto, bool optional)
+        private object Resolve(Type contract, object id, Type injectInto)
         {
             var matches = Matches(contract, id, injectInto);
             if (matches.Count > 1 && matches.Any(s => s.whenInjectedInto != null))
                 matches = matches.Where(s => s.whenInjectedInto != null).ToList();
             if (matches.Count == 1) return Give(matches[0]);
             if (matches.Count == 0 && id == null && contract == typeof(DiContainer)) return this;
-            if (matches.Count == 0 && optional) return null;
             throw new ZenjectException(
                 (matches.Count == 0 ? "Unable to resolve '" : "Found multiple matches when only one was expected for '") +
                 contract.Name + (id == null ? "'" : "' with ID '" + id + "'") +
@@ -143,11 +141,8 @@ namespace Zenject
             var constructors = type.GetConstructors();
             var constructor = constructors.FirstOrDefault(c => c.IsDefined(typeof(InjectAttribute))) ??
                               constructors.OrderByDescending(c => c.GetParameters().Length).First();
-            var arguments = constructor.GetParameters().Select(p =>
-            {
-                var inject = p.GetCustomAttribute<InjectAttribute>();
-                return Resolve(p.ParameterType, inject?.Id, type, inject?.Optional ?? false);
-            }).ToArray();
+            var arguments = constructor.GetParameters()
+                .Select(p => Resolve(p.ParameterType, p.GetCustomAttribute<InjectAttribute>()?.Id, type)).ToArray();
             var instance = constructor.Invoke(arguments);
             Inject(instance);
             return instance;
@@ -163,15 +158,15 @@ namespace Zenject
                 foreach (var f in t.GetFields(Members))
                 {
                     var inject = f.GetCustomAttribute<InjectAttribute>();
-                    if (inject != null) f.SetValue(target, Resolve(f.FieldType, inject.Id, t, inject.Optional));
+                    if (inject != null) f.SetValue(target, Resolve(f.FieldType, inject.Id, t));
                 }
                 foreach (var p in t.GetProperties(Members))
                 {
                     var inject = p.GetCustomAttribute<InjectAttribute>();
-                    if (inject != null) p.SetValue(target, Resolve(p.PropertyType, inject.Id, t, inject.Optional));
+                    if (inject != null) p.SetValue(target, Resolve(p.PropertyType, inject.Id, t));
                 }
                 foreach (var m in t.GetMethods(Members).Where(m => m.IsDefined(typeof(InjectAttribute))))
-                    m.Invoke(target, m.GetParameters().Select(p => Resolve(p.ParameterType, null, t, false)).ToArray());
+                    m.Invoke(target, m.GetParameters().Select(p => Resolve(p.ParameterType, null, t)).ToArray());
             }
         }
 
