@@ -141,8 +141,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
-
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.AddInvoke(this, methodName, time, repeatRate);
 
